@@ -17,6 +17,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Text;
+using System.Web;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Prism.Licensing;
 using Prism.Setup.UX.ViewModel;
@@ -732,8 +733,8 @@ namespace Prism.Setup.UX.Model
                 retVal.Add(new KeyValuePair<string, string>("mid", String.Format("\"{0}\"", LicenseManagement.Instance.MachineID)));
                 retVal.Add(new KeyValuePair<string, string>("prod", String.Format("\"{0}\"", AppName)));
                 // "u" is the universal sortable pattern yyyy-MM-dd HH:mm:ssZ, applied here to
-                // local time.
-                retVal.Add(new KeyValuePair<string, string>("utime", String.Format("\"{0}\"", DateTime.Now.ToString("u"))));
+                // UTC time.
+                retVal.Add(new KeyValuePair<string, string>("utime", String.Format("\"{0}\"", DateTime.UtcNow.ToString("u"))));
                 var osVer = Environment.OSVersion;
                 if (osVer != null)
                 {
@@ -774,8 +775,8 @@ namespace Prism.Setup.UX.Model
                 // On any exception the entries added so far are kept and a type/error pair is
                 // appended, so the caller still gets a list to send. The message is also logged at
                 // verbose level.
-                retVal.Add(new KeyValuePair<string, string>("type", "trackerror"));
-                retVal.Add(new KeyValuePair<string, string>("error", ex.Message));
+                retVal.Add(new KeyValuePair<string, string>("type", "\"trackerror\""));
+                retVal.Add(new KeyValuePair<string, string>("error", HttpUtility.JavaScriptStringEncode(ex.Message, true)));
                 WixUx.Model.Engine.Log(LogLevel.Verbose, ex.Message);
             }
             return retVal;
@@ -813,8 +814,8 @@ namespace Prism.Setup.UX.Model
             {
                 // Same fallback as CommonTrackingAtr: flags read before the failure stay in the
                 // list.
-                retVal.Add(new KeyValuePair<string, string>("type", "trackerror"));
-                retVal.Add(new KeyValuePair<string, string>("error", ex.Message));
+                retVal.Add(new KeyValuePair<string, string>("type", "\"trackerror\""));
+                retVal.Add(new KeyValuePair<string, string>("error", HttpUtility.JavaScriptStringEncode(ex.Message, true)));
                 WixUx.Model.Engine.Log(LogLevel.Verbose, ex.Message);
             }
             return retVal;
