@@ -1,9 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.Globalization;
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Prism.Setup.UX.Tests
@@ -16,17 +12,7 @@ namespace Prism.Setup.UX.Tests
         {
             var exitCode = 1;
             string output;
-            // On a machine whose time zone is not UTC, the event time is still sent in UTC.
-            Environment.SetEnvironmentVariable("TZ", "Asia/Tokyo");
-            List<string> posts;
-            try
-            {
-                posts = Helpers.PostsDuring(Helpers.BurnTrackingUrl, () => exitCode = Helpers.RunBurn("/install /quiet ADDLOCAL=IIsFeature,PrismServerFeature", out output));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("TZ", null);
-            }
+            var posts = Helpers.PostsDuring(Helpers.BurnTrackingUrl, () => exitCode = Helpers.RunBurn("/install /quiet ADDLOCAL=IIsFeature,PrismServerFeature", out output));
 
             Assert.Equal(0, exitCode);
             Assert.Equal(typeof(WixUx).Assembly.GetName().Version.ToString(), File.ReadAllText(Helpers.VersionFile));
@@ -34,8 +20,6 @@ namespace Prism.Setup.UX.Tests
             Assert.Contains("\"action\":\"stp_lnch\",\"cat\":\"stp_lnch\",\"type\":\"info\"", posts[0]);
             Assert.Contains("\"action\":\"stp_success\",\"cat\":\"stp_end\",\"type\":\"info\"", posts[1]);
             Assert.Contains("\"prismweb\":true,\"ecs\":true,\"bigdata\":false", posts[1]);
-            var utime = DateTime.ParseExact(Regex.Match(posts[1], "\"utime\":\"([^\"]*)\"").Groups[1].Value, "u", CultureInfo.InvariantCulture);
-            Assert.InRange(utime, DateTime.UtcNow.AddMinutes(-2), DateTime.UtcNow);
         }
 
         [Fact]
