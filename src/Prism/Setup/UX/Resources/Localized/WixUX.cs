@@ -858,16 +858,16 @@ namespace Prism.Setup.UX.Model
         /// </summary>
         private static string ConvertToJson(IEnumerable<KeyValuePair<string, string>> pairList)
         {
-            var dict = new StringBuilder();
-            dict.Append("[{");
+            var json = new StringBuilder();
+            json.Append("[{");
             foreach (var pair in pairList)
             {
-                dict.AppendFormat("\"{0}\":{1},", pair.Key, pair.Value);
+                json.AppendFormat("\"{0}\":{1},", pair.Key, pair.Value);
             }
             // Drops the comma after the last pair.
-            dict.Remove(dict.Length - 1, 1);
-            dict.Append("}]");
-            return dict.ToString();
+            json.Remove(json.Length - 1, 1);
+            json.Append("}]");
+            return json.ToString();
         }
     }
 }
